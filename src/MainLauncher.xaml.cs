@@ -29,6 +29,8 @@ namespace SelvaNo
             {
                 DialogManager.ShowMessageAsync(this, "Launcher GalbeRix", "Ocorreu um erro inesperado: " + ex.Message, MessageDialogStyle.Affirmative);
             }
+            // Só depois de carregar, para que mostrar o idioma salvo não grave Config.json de novo
+            ComboLang.SelectionChanged += ComboLang_SelectionChanged;
         }
 
         private void ButtonOpcoes_Click(object sender, RoutedEventArgs e)
