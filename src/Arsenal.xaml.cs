@@ -178,9 +178,8 @@ namespace SelvaNo
             }
             catch (Exception)
             {
-                // On failure another Save segment is appended to whatever path was reached, so a
-                // registry folder that fails to be created yields a nested Save path.
-                return saveFolder + "\\Save";
+                // On failure the default Save folder, created above, is returned.
+                return Directory.GetCurrentDirectory() + "\\Save";
             }
         }
     }

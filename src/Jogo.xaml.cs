@@ -55,7 +55,11 @@ namespace SelvaNo
                     FileName = MeuDiretorio + "\\DEP.bat",
                     Verb = "runas"
                 };
-                DEP.Start();
+                try
+                {
+                    DEP.Start();
+                }
+                catch (System.ComponentModel.Win32Exception) { }
                 _ = Task.Run(() =>
                 {
                     return DesativarDEP("/set nx OptIn");
@@ -261,6 +265,8 @@ namespace SelvaNo
                 string readText = File.ReadAllText("Filelist.dll");
                 ListaSistema = js.Deserialize<List<FilesUpdate>>(readText);
                 ListaSistema = ListaSistema.Where(f => f != null && DentroDoDiretorio(f.Arquivo)).ToList();
+                Dictionary<string, object> listaConf = js.Deserialize<Dictionary<string, object>>(File.ReadAllText("Config.json"));
+                MaphackCheck = listaConf.Where(op => op.Key == "Maphack").FirstOrDefault().Value.ToString() != "False";
 
                 if (MaphackCheck == false && !File.Exists("BH.dll"))
                 {
@@ -283,7 +289,8 @@ namespace SelvaNo
                     ButtonDownloadFull.Visibility = Visibility.Visible;
                     ButtonJogar.Visibility = Visibility.Collapsed;
                     ButtonAtualizar.Visibility = Visibility.Collapsed;
-
+                    CleanDownload();
+                    return false;
                 }
                 else
                 {
@@ -308,14 +315,15 @@ namespace SelvaNo
         /// </summary>
         private async void Download(string Arquivo, string URL, long sizefile)
         {
-            WebResponse response;
+            WebResponse response = null, responseTamanho = null;
             try
             {
                 string tempURLAddress = URL;
                 var request = WebRequest.Create(tempURLAddress);
                 request.Method = "GET";
 
-                long size = (int)request.GetResponse().ContentLength;
+                responseTamanho = request.GetResponse();
+                long size = (int)responseTamanho.ContentLength;
                 if (size == -1)
                 {
                     size = sizefile;
@@ -347,18 +355,21 @@ namespace SelvaNo
                             progressBar.Invoke(() => progressBar.Value = (int)file.Position);
                             try
                             {
-                                LblVelocidade.Invoke(() => LblVelocidade.Content = ((progressBar.Value / progressBar.Maximum) * 100).ToString().Substring(0, 2).Replace(',', ' ') + "%");
+                                LblVelocidade.Invoke(() => LblVelocidade.Content = ((int)((progressBar.Value / progressBar.Maximum) * 100)).ToString() + "%");
                             }
                             catch { }
                         }
                     }
                 }
-                request.GetResponse().Close();
-                httpWebRequest1.GetResponse().Close();
             }
             catch (Exception ex)
             {
                 await window.Invoke(() => DialogManager.ShowMessageAsync(window, "Launcher GalbeRix", "Ocorreu um erro inesperado: " + ex.Message, MessageDialogStyle.Affirmative));
+            }
+            finally
+            {
+                responseTamanho?.Close();
+                response?.Close();
             }
         }
 
@@ -452,7 +463,7 @@ namespace SelvaNo
                             });
                         }
                     }
-                    return true;
+                    return await ChecarArquivos(arquivos, false);
                 }
                 else
                 {
@@ -521,6 +532,7 @@ namespace SelvaNo
             {
                 ButtonAtualizar.IsEnabled = true;
                 ButtonAtualizar.Opacity = 1;
+                Carregando(false);
             }
             
         }
