@@ -21,9 +21,9 @@ namespace SelvaNo
             {
                 ComboLang.ItemsSource = Linguagens.Lista();
                 opcoes = new Opcoes(this);
-                opcoes.Carregar();
                 TabJogo.Content = new Jogo(this);
                 TabArsenal.Content = new Arsenal(this);
+                opcoes.Carregar();
             }
             catch (Exception ex)
             {
