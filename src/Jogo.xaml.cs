@@ -12,6 +12,7 @@ using System.Windows.Media;
 using System.Diagnostics;
 using SelvaNo.Util;
 using System.Net;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace SelvaNo
@@ -318,11 +319,10 @@ namespace SelvaNo
             WebResponse response = null, responseTamanho = null;
             try
             {
-                string tempURLAddress = URL;
-                var request = WebRequest.Create(tempURLAddress);
-                request.Method = "GET";
+                var requestTamanho = WebRequest.Create(URL);
+                requestTamanho.Method = "GET";
 
-                responseTamanho = request.GetResponse();
+                responseTamanho = requestTamanho.GetResponse();
                 long size = (int)responseTamanho.ContentLength;
                 if (size == -1)
                 {
@@ -332,14 +332,14 @@ namespace SelvaNo
                 StackProgresBar.Invoke(() => StackProgresBar.Visibility = Visibility.Visible);
                 progressBar.Invoke(() => progressBar.Maximum = size);
 
-                WebRequest request1 = WebRequest.Create(tempURLAddress);
-                var httpWebRequest1 = (request1 as HttpWebRequest);
-                httpWebRequest1.ReadWriteTimeout = int.MaxValue;
-                httpWebRequest1.Proxy = null;
-                httpWebRequest1.Method = "GET";
-                httpWebRequest1.KeepAlive = true;
-                httpWebRequest1.Timeout = -1;
-                response = request1.GetResponse();
+                WebRequest request = WebRequest.Create(URL);
+                var httpWebRequest = request as HttpWebRequest;
+                httpWebRequest.ReadWriteTimeout = int.MaxValue;
+                httpWebRequest.Proxy = null;
+                httpWebRequest.Method = "GET";
+                httpWebRequest.KeepAlive = true;
+                httpWebRequest.Timeout = Timeout.Infinite;
+                response = request.GetResponse();
 
                 using (Stream responseStream = response.GetResponseStream())
                 {
