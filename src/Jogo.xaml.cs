@@ -512,9 +512,9 @@ namespace SelvaNo
         {
             try
             {
-                var retorno = Process.GetProcesses().Where(p => p.ProcessName == "Game" && p.MainWindowTitle.Contains("Diablo II")).ToList().Count();
+                var jogosAbertos = Process.GetProcesses().Where(p => p.ProcessName == "Game" && p.MainWindowTitle.Contains("Diablo II")).Count();
 
-                if (retorno >= 1)
+                if (jogosAbertos >= 1)
                 {
                     await DialogManager.ShowMessageAsync(window, "Launcher GalbeRix", "Feche os jogos de Diablo II que você tem em aberto para atualizar o jogo.", MessageDialogStyle.Affirmative);
                     return;
@@ -716,13 +716,11 @@ namespace SelvaNo
                     CreateNoWindow = true,
                     WindowStyle = ProcessWindowStyle.Hidden
                 };
-                processStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 Process process = new Process
                 {
                     StartInfo = processStartInfo
                 };
                 process.Start();
-                StreamReader reader = process.StandardOutput;
                 await Task.Run(() =>
                 {
                     process.WaitForExit();
