@@ -72,7 +72,7 @@ namespace SelvaNo
             }
             get
             {
-                return (bool)opcoes.TootleGlide.IsOn;
+                return opcoes.TootleGlide.IsOn;
             }
         }
 
@@ -84,7 +84,7 @@ namespace SelvaNo
             }
             get
             {
-                return (bool)opcoes.TootleSound.IsOn;
+                return opcoes.TootleSound.IsOn;
             }
         }
 
@@ -96,7 +96,7 @@ namespace SelvaNo
             }
             get
             {
-                return (bool)opcoes.TootleMapHack.IsOn;
+                return opcoes.TootleMapHack.IsOn;
             }
 
         }
