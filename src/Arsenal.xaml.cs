@@ -105,11 +105,11 @@ namespace SelvaNo
 
                 if (ocupado)
                 {
-                    window.Loadding.Visibility = Visibility.Visible;
+                    window.Loading.Visibility = Visibility.Visible;
                 }
                 else
                 {
-                    window.Loadding.Visibility = Visibility.Hidden;
+                    window.Loading.Visibility = Visibility.Hidden;
                 }
             }
             catch (Exception er)

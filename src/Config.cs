@@ -72,7 +72,7 @@ namespace SelvaNo
             }
             get
             {
-                return opcoes.TootleGlide.IsOn;
+                return opcoes.ToggleGlide.IsOn;
             }
         }
 
@@ -84,7 +84,7 @@ namespace SelvaNo
             }
             get
             {
-                return opcoes.TootleSound.IsOn;
+                return opcoes.ToggleSound.IsOn;
             }
         }
 
@@ -96,7 +96,7 @@ namespace SelvaNo
             }
             get
             {
-                return opcoes.TootleMapHack.IsOn;
+                return opcoes.ToggleMapHack.IsOn;
             }
 
         }

@@ -152,11 +152,11 @@ namespace SelvaNo
             {
                 if (ocupado)
                 {
-                    window.Loadding.Visibility = Visibility.Visible;
+                    window.Loading.Visibility = Visibility.Visible;
                 }
                 else
                 {
-                    window.Loadding.Visibility = Visibility.Collapsed;
+                    window.Loading.Visibility = Visibility.Collapsed;
                 }
             }
             catch (Exception ex)

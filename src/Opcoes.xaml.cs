@@ -43,9 +43,9 @@ namespace SelvaNo
             EntryCaminho.Text = listaConf["Diretorio"].ToString();
             RadioJanela.IsChecked = listaConf["Exibicao"].ToString() == "0";
             RadioTelaCheia.IsChecked = !RadioJanela.IsChecked;
-            TootleGlide.IsOn = listaConf["Glide"].ToString() == "True";
-            TootleSound.IsOn = listaConf["DSound"].ToString() == "True";
-            TootleMapHack.IsOn = listaConf["Maphack"].ToString() == "True";
+            ToggleGlide.IsOn = listaConf["Glide"].ToString() == "True";
+            ToggleSound.IsOn = listaConf["DSound"].ToString() == "True";
+            ToggleMapHack.IsOn = listaConf["Maphack"].ToString() == "True";
             RadioSimples.IsChecked = listaConf["Mode"].ToString() == "0";
             RadioAvancado.IsChecked = listaConf["Mode"].ToString() == "1";
             mainLauncher.ComboLang.SelectedItem = mainLauncher.ComboLang.Items.Cast<Linguagens>().FirstOrDefault(l => l.Code == listaConf["Linguagem"].ToString());
