@@ -47,9 +47,9 @@ namespace SelvaNo
                 // Binding the response lets the character grid display its fields.
                 DataContext = charResp;
 
-                Image background2 = new Image();
-                background2.Source = new BitmapImage(new Uri($"pack://application:,,,/SelvaNo;component/Resources/arsenal.png"));
-                Background = new System.Windows.Media.ImageBrush(background2.Source);
+                Image background = new Image();
+                background.Source = new BitmapImage(new Uri($"pack://application:,,,/SelvaNo;component/Resources/arsenal.png"));
+                Background = new System.Windows.Media.ImageBrush(background.Source);
 
                 GridPersonagem.Visibility = Visibility.Visible;
                 GridPesquisa.Visibility = Visibility.Hidden;
@@ -72,7 +72,7 @@ namespace SelvaNo
         /// <summary>
         /// Async void, so exceptions must be caught here or they would crash the dispatcher.
         /// </summary>
-        private async void Button_Click(object sender, RoutedEventArgs e)
+        private async void ButtonPesquisar_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -121,7 +121,7 @@ namespace SelvaNo
         /// <summary>
         /// Back button: clears the input and binding and restores the search layout.
         /// </summary>
-        private async void Button_Click_1(object sender, RoutedEventArgs e)
+        private async void ButtonVoltar_Click(object sender, RoutedEventArgs e)
         {
             try
             {
