@@ -221,10 +221,7 @@ namespace SelvaNo
             {
                 JavaScriptSerializer js = new JavaScriptSerializer();
 
-                Noticias listaNoticia = new Noticias()
-                {
-                    Noticia = new List<Noticias.NoticiasItem>()
-                };
+                Noticias listaNoticia = new Noticias();
 
                 string readText = File.ReadAllText("Noticias.json");
                 listaNoticia.Noticia = js.Deserialize<List<Noticias.NoticiasItem>>(readText);
@@ -262,9 +259,8 @@ namespace SelvaNo
 
                 JavaScriptSerializer js = new JavaScriptSerializer();
 
-                List<FilesUpdate> ListaSistema = new List<FilesUpdate>();
                 string readText = File.ReadAllText("Filelist.dll");
-                ListaSistema = js.Deserialize<List<FilesUpdate>>(readText);
+                List<FilesUpdate> ListaSistema = js.Deserialize<List<FilesUpdate>>(readText);
                 ListaSistema = ListaSistema.Where(f => f != null && DentroDoDiretorio(f.Arquivo)).ToList();
                 Dictionary<string, object> listaConf = js.Deserialize<Dictionary<string, object>>(File.ReadAllText("Config.json"));
                 MaphackCheck = listaConf.Where(op => op.Key == "Maphack").FirstOrDefault().Value.ToString() != "False";
