@@ -312,22 +312,9 @@ namespace SelvaNo
         /// </summary>
         private async void Download(string Arquivo, string URL, long sizefile)
         {
-            WebResponse response = null, responseTamanho = null;
+            WebResponse response = null;
             try
             {
-                var requestTamanho = WebRequest.Create(URL);
-                requestTamanho.Method = "GET";
-
-                responseTamanho = requestTamanho.GetResponse();
-                long size = (int)responseTamanho.ContentLength;
-                if (size == -1)
-                {
-                    size = sizefile;
-                }
-
-                StackProgresBar.Invoke(() => StackProgresBar.Visibility = Visibility.Visible);
-                progressBar.Invoke(() => progressBar.Maximum = size);
-
                 WebRequest request = WebRequest.Create(URL);
                 var httpWebRequest = request as HttpWebRequest;
                 httpWebRequest.ReadWriteTimeout = int.MaxValue;
@@ -336,6 +323,15 @@ namespace SelvaNo
                 httpWebRequest.KeepAlive = true;
                 httpWebRequest.Timeout = Timeout.Infinite;
                 response = request.GetResponse();
+
+                long size = (int)response.ContentLength;
+                if (size == -1)
+                {
+                    size = sizefile;
+                }
+
+                StackProgresBar.Invoke(() => StackProgresBar.Visibility = Visibility.Visible);
+                progressBar.Invoke(() => progressBar.Maximum = size);
 
                 using (Stream responseStream = response.GetResponseStream())
                 {
@@ -364,7 +360,6 @@ namespace SelvaNo
             }
             finally
             {
-                responseTamanho?.Close();
                 response?.Close();
             }
         }
